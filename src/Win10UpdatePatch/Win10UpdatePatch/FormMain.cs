@@ -51,7 +51,7 @@ namespace Win10UpdatePatch
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Policies\Microsoft\Windows\WindowsUpdate", "DeferQualityUpdatesPeriodinDays", (uint)30, RegistryValueKind.DWord);
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Policies\Microsoft\Windows\WindowsUpdate", "DeferFeatureUpdates", (uint)1, RegistryValueKind.DWord);
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Policies\Microsoft\Windows\WindowsUpdate", "DeferFeatureUpdatesPeriodinDays", (uint)Days, RegistryValueKind.DWord);
-                Registry.SetValue(keyNameRoot, "DeferUpgrade", (uint)1, RegistryValueKind.DWord);
+                Registry.SetValue(keyNameRoot + @"\Software\Policies\Microsoft\Windows\WindowsUpdate", "DeferUpgrade", (uint)1, RegistryValueKind.DWord);
             }
             catch (Exception ex)
             {

@@ -1,0 +1,10 @@
+namespace Win10UpdatePatch
+{
+    public enum PausedFeatureStatus
+    {
+        Invalid,
+        NotPaused,
+        Paused,
+        AutoResumed
+    }
+}
