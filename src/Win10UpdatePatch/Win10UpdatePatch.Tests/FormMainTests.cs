@@ -231,6 +231,7 @@ namespace Win10UpdatePatch.Tests
         {
             Create("1607").AddTaskSchedule();
             Assert.True(form.GetTaskSchedule());
+            Assert.Equal("\"C:\\Program Files (x86)\\SHIMA SEIKI\\Win10UpdatePatch.exe\" /task \n", File.ReadAllText("tasks/Win10UpdatePatch"));
             form.DeleteTaskSchedule();
             Assert.False(form.GetTaskSchedule());
             SetValue(Settings, "PausedFeatureDate", "2018-04-01");

@@ -348,7 +348,7 @@ namespace Win10UpdatePatch
         public int AddTaskSchedule()
         {
             DeleteTaskSchedule();
-            string arg = string.Format("SCHTASKS /Create /TN {0} /TR \"{1} {2}\" /RU SYSTEM /SC ONLOGON /RL HIGHEST /F", taskName, destFileName, "/task ");
+            string arg = string.Format("SCHTASKS /Create /TN {0} /TR \"\\\"{1}\\\" {2}\" /RU SYSTEM /SC ONLOGON /RL HIGHEST /F", taskName, destFileName, "/task ");
             return cmdExec(arg);
         }
 
