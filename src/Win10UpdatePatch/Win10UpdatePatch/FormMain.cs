@@ -125,7 +125,7 @@ namespace Win10UpdatePatch
 
             btnTest.Visible = false;
             btnTest2.Visible = false;
-            bool p = IsKeyPress(Keys.ShiftKey) ? false : true;
+            bool p = !IsKeyPress(Keys.ShiftKey);
             if (p == false)
             {
                 Trace.WriteLine("Shift-key is pressed.");
