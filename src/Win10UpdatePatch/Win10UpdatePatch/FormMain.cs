@@ -295,7 +295,7 @@ namespace Win10UpdatePatch
 
 		private int cmdExec(string arg)
 		{
-			Trace.WriteLine(arg.ToString());
+			Trace.WriteLine(arg);
 
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.UseShellExecute = false;
